@@ -73,9 +73,9 @@ public class SystemCaller : SingletonNoMono<SystemCaller>
         bool result = false;
         try
         {
-            if (mJavaObject.Call<int>("ShowBtnMore") == 0)
+            if (mJavaObject.Call<int>("ShowBtnMore") != 0)
             {
-                result = false;
+                result = true;
             }
         }
         catch
