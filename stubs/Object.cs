@@ -182,7 +182,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) => this.tag == tag;
 
         /// <summary>
-        /// Calls the method on every behaviour of this object that has it, as native code's UnitySendMessage does.
+        /// Calls the method on every behaviour of this object that has it.
         /// </summary>
         public void SendMessage(string methodName, object value)
         {

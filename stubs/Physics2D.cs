@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public bool isKinematic;
-        public float gravityScale = 1f;
 
         public Vector2 position
         {
@@ -59,7 +58,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
         public GameObject gameObject => collider.gameObject;
     }
@@ -68,7 +66,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -111,7 +108,7 @@ namespace UnityEngine
                 }
                 if (near <= far && (!nearest || near < nearest.distance))
                 {
-                    nearest = new RaycastHit2D { collider = collider, rigidbody = collider.attachedRigidbody, point = origin + direction * near, distance = near };
+                    nearest = new RaycastHit2D { collider = collider, rigidbody = collider.attachedRigidbody, distance = near };
                 }
             }
             return nearest;
@@ -144,7 +141,7 @@ namespace UnityEngine
                         continue;
                     }
                     bool rests = colliders.Any(c => !c.isTrigger && c.attachedRigidbody == body && ground.Any(g => Overlap(c, g)));
-                    body.velocity.y = rests && body.velocity.y <= 0f ? 0f : body.velocity.y + Gravity * body.gravityScale * delta;
+                    body.velocity.y = rests && body.velocity.y <= 0f ? 0f : body.velocity.y + Gravity * delta;
                 }
                 body.position += body.velocity * delta;
             }
@@ -174,8 +171,8 @@ namespace UnityEngine
             {
                 if (a.isTrigger || b.isTrigger)
                 {
-                    Send(a.gameObject, "OnTriggerEnter2D", b);
-                    Send(b.gameObject, "OnTriggerEnter2D", a);
+                    a.gameObject.SendMessage("OnTriggerEnter2D", b);
+                    b.gameObject.SendMessage("OnTriggerEnter2D", a);
                     continue;
                 }
                 Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
@@ -184,8 +181,8 @@ namespace UnityEngine
                 {
                     (Dynamic(bodyA) ? bodyA : bodyB).velocity = Vector2.zero;
                 }
-                Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, rigidbody = bodyB, relativeVelocity = velocityB - velocityA });
-                Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, rigidbody = bodyA, relativeVelocity = velocityA - velocityB });
+                a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = b, relativeVelocity = velocityB - velocityA });
+                b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = a, relativeVelocity = velocityA - velocityB });
             }
         }
 
@@ -197,11 +194,6 @@ namespace UnityEngine
             seen.Add(body);
             return body.gameObject.components.OfType<HingeJoint2D>().Select(h => h.connectedBody).Any(other => other != null
                 && other.gameObject.activeInHierarchy && (other.isKinematic || (!seen.Contains(other) && Hangs(other, seen))));
-        }
-
-        static void Send(GameObject gameObject, string message, object argument)
-        {
-            gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Send(b, message, argument));
         }
     }
 }
