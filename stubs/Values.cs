@@ -128,6 +128,7 @@ namespace UnityEngine
     {
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public struct LayerMask

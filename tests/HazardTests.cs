@@ -14,7 +14,7 @@ public class HazardTests
         Scenes.Body(null, "Floor", "Floor", 0f, -0.5f, 1f, true).GetComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
         GameObject bear = Scenes.Body(null, "Bear", "Untagged", 0f, 0.5f, 1f, false);
         Animator anim = bear.AddComponent<Animator>();
-        World.Add<Bear>(bear, "targetMask", (LayerMask)(1 << 8));
+        Bear beast = World.Add<Bear>(bear, "targetMask", (LayerMask)(1 << 8), "blood", Scenes.Child(bear, "blood", 0f, 0f).AddComponent<ParticleSystem>());
         GameObject player = World.Victim("Player", 6f, 0.5f);
         Engine.Run(0.5f);
         Assert.Equal(0f, bear.transform.position.x, 3);
@@ -25,6 +25,11 @@ public class HazardTests
         Assert.Equal(1f, anim.GetFloat("Speed"));
         Assert.True(bear.transform.position.x > 2f);
         Engine.Run(1f);
+        Assert.Equal(5f, bear.transform.position.x, 0);
+
+        player.transform.position = new Vector3(12f, 0.5f);
+        beast.Kill();
+        Engine.Run(0.5f);
         Assert.Equal(5f, bear.transform.position.x, 0);
     }
 
@@ -154,14 +159,19 @@ public class HazardTests
         GameObject mover = Scenes.Body(null, "Mover", "Untagged", 0f, 0f, 0.2f, true);
         Transform[] points = { Scenes.Child(null, "P0", 0f, 0f).transform, Scenes.Child(null, "P1", 1f, 0f).transform };
         World.Add<MoveLoop>(mover, "points", points, "canMove", true, "speed", 1.5f);
-        float farthest = 0f;
+        GameObject fast = Scenes.Body(null, "Fast", "Untagged", 0f, 0f, 0.2f, true);
+        World.Add<MoveLoop>(fast, "points", points, "canMove", true);
+        float farthest = 0f, fastFarthest = 0f, fastBack = 1f;
         for (int i = 0; i < 72; i++)
         {
             Engine.Frame();
             farthest = System.Math.Max(farthest, mover.transform.position.x);
+            fastFarthest = System.Math.Max(fastFarthest, fast.transform.position.x);
+            fastBack = fastFarthest > 0.95f ? System.Math.Min(fastBack, fast.transform.position.x) : 1f;
         }
         Assert.True(farthest > 0.95f);
         Assert.True(mover.transform.position.x < 0.6f);
+        Assert.True(fastBack < 0.05f);
     }
 
     [Fact]

@@ -105,6 +105,7 @@ public class JobTests
         Assert.NotNull(GameObject.Find("Rope 1 Cut Left"));
         Assert.NotNull(GameObject.Find("Rope 1 Cut Right"));
         Assert.True(GameObject.Find("Player").transform.position.y < 0.9f);
+        Assert.True(GameObject.Find("Player").GetComponent<HingeJoint2D>().connectedBody);
     }
 
     [Fact]
@@ -146,6 +147,7 @@ public class JobTests
         Assert.True(player.transform.position.x > 0.1f);
         Engine.Run(1f);
         Assert.Null(GameObject.Find("Rope 1 Cut Right"));
+        Assert.Null(player.GetComponent<HingeJoint2D>());
         Assert.NotNull(GameObject.Find("Rope 1 Cut Left"));
         Engine.Run(1f);
         Assert.True(GameObject.Find("Door").GetComponent<Animator>().GetBool("Open"));

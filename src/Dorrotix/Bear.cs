@@ -68,7 +68,7 @@ namespace Dorrotix
         private void FixedUpdate()
         {
             // Stops within 1 unit horizontally of the target, so the bear does not jitter over it.
-            if (seeTarget && !Utilities.CloseEnought(transform.position.x, target.position.x, 1f))
+            if (isAlive && seeTarget && !Utilities.CloseEnought(transform.position.x, target.position.x, 1f))
             {
                 myRb.MovePosition(myRb.position + moveDir * moveSpeed * Time.fixedDeltaTime);
             }

@@ -54,11 +54,13 @@ namespace Dorrotix
                 return;
             }
 
-            // Normalised, so the body moves at a constant speed whatever the distance.
+            // Normalised, so the body moves at a constant speed whatever the distance; the last step
+            // stops on the point.
             Vector2 direction = points[currentPoint].position - transform.position;
+            float step = Mathf.Min(speed * Time.fixedDeltaTime, direction.magnitude);
             direction.Normalize();
 
-            myRb.MovePosition(myRb.position + direction * speed * Time.fixedDeltaTime);
+            myRb.MovePosition(myRb.position + direction * step);
         }
 
         private void OnDrawGizmos()

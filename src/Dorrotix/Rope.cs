@@ -28,6 +28,7 @@ namespace Dorrotix
         private Vector3[] chainPositions;
         private RopeRenderer ropeRenderer;
         private GameObject ropeChainPrefab;
+        private HingeJoint2D finalJointConnection;
 
         private void Update()
         {
@@ -37,6 +38,14 @@ namespace Dorrotix
             }
 
             survivalTimer += Time.deltaTime;
+        }
+
+        /// <summary>
+        /// A hinge left on targetB after its link is gone would pin targetB to the world.
+        /// </summary>
+        private void OnDestroy()
+        {
+            Destroy(finalJointConnection);
         }
 
         private void OnDrawGizmosSelected()
@@ -91,8 +100,8 @@ namespace Dorrotix
 
                 chainList.Add(targetB);
 
-                // Every rope ending at targetB adds another hinge to it.
-                HingeJoint2D finalJointConnection = targetB.gameObject.AddComponent<HingeJoint2D>();
+                // Every rope ending at targetB adds another hinge to it, removed with the rope.
+                finalJointConnection = targetB.gameObject.AddComponent<HingeJoint2D>();
                 finalJointConnection.connectedBody = lastChainRb;
             }
         }

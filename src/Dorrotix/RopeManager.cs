@@ -36,6 +36,7 @@ namespace Dorrotix
             else if (Instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
 
             GenerateRopes();
