@@ -167,7 +167,10 @@ public class HazardTests
             Engine.Frame();
             farthest = System.Math.Max(farthest, mover.transform.position.x);
             fastFarthest = System.Math.Max(fastFarthest, fast.transform.position.x);
-            fastBack = fastFarthest > 0.95f ? System.Math.Min(fastBack, fast.transform.position.x) : 1f;
+            if (fastFarthest > 0.95f)
+            {
+                fastBack = System.Math.Min(fastBack, fast.transform.position.x);
+            }
         }
         Assert.True(farthest > 0.95f);
         Assert.True(mover.transform.position.x < 0.6f);
