@@ -86,7 +86,7 @@ namespace Dorrotix
 
         public void Restart()
         {
-            SingletonNoMono<SystemCaller>.Instance.DisplayAD2("24");
+            SystemCaller.Instance.DisplayAD2("24");
 
             StartCoroutine(DelayedLoad(SceneManager.GetActiveScene().buildIndex));
         }
@@ -95,7 +95,7 @@ namespace Dorrotix
         {
             // NextLevel is used as a build index, so level N must sit at build index N.
             StartCoroutine(DelayedLoad(levelsDATA.NextLevel));
-            SingletonNoMono<SystemCaller>.Instance.CloseAD2("25");
+            SystemCaller.Instance.CloseAD2("25");
         }
 
         public void Lost()
@@ -113,8 +113,8 @@ namespace Dorrotix
             SoundManager.Instance.Lose();
 
             // 播放失败广告
-            SingletonNoMono<SystemCaller>.Instance.DisplayAD("3");
-            SingletonNoMono<SystemCaller>.Instance.DisplayAD2("22");
+            SystemCaller.Instance.DisplayAD("3");
+            SystemCaller.Instance.DisplayAD2("22");
 
             gameOver = true;
             // A loss restarts at once, with no delay.
@@ -134,8 +134,8 @@ namespace Dorrotix
             SoundManager.Instance.Win();
 
             // 播放赢广告
-            SingletonNoMono<SystemCaller>.Instance.DisplayAD("2");
-            SingletonNoMono<SystemCaller>.Instance.DisplayAD2("22");
+            SystemCaller.Instance.DisplayAD("2");
+            SystemCaller.Instance.DisplayAD2("22");
 
             gameOver = true;
 
