@@ -16,7 +16,7 @@ namespace Dorrotix
         private void OnTriggerEnter2D(Collider2D collision)
         {
             // Any IJumpable entering, such as a Bear, is launched upward.
-            IJumpable jumpable = collision.gameObject.GetComponent<IJumpable>(); ;
+            IJumpable jumpable = collision.gameObject.GetComponent<IJumpable>();
 
             if (jumpable != null)
             {
